@@ -1,0 +1,10 @@
+using VeraxShield.modele.utilisateurs;
+
+namespace VeraxShield.services.UtilisateursDataService
+{
+    public interface IUtilisateursDataService
+    {
+        Task<List<Utilisateur>> getAllUtilisateurs();
+        Task SupprimerUtilisateur(Utilisateur u);
+    }
+}
