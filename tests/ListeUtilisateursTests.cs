@@ -105,5 +105,22 @@ namespace VeraxShield.tests
             Assert.Equal("13 total items", page.Find(".total").TextContent);
             Assert.Empty(page.FindAll(".modal"));
         }
+
+        [Fact]
+        public async Task AjouteUnUtilisateur()
+        {
+            var formulaire = Render<AjouterUtilisateur>();
+
+            formulaire.FindAll("input")[0].Change("zlegrand");
+            formulaire.FindAll("input")[1].Change("Zoé");
+            formulaire.FindAll("input")[2].Change("Legrand");
+            formulaire.FindAll("input")[3].Change(true);
+            formulaire.Find("form").Submit();
+
+            Assert.EndsWith("/utilisateurs/liste", Services.GetRequiredService<NavigationManager>().Uri);
+            Assert.Contains("zlegrand", await PseudosEnregistres());
+            var page = Render<ListeUtilisateurs>();
+            Assert.Equal("14 total items", page.Find(".total").TextContent);
+        }
     }
 }

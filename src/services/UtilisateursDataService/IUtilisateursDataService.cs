@@ -6,5 +6,6 @@ namespace VeraxShield.services.UtilisateursDataService
     {
         Task<List<Utilisateur>> getAllUtilisateurs();
         Task SupprimerUtilisateur(Utilisateur u);
+        Task AjouterUtilisateur(Utilisateur u);
     }
 }

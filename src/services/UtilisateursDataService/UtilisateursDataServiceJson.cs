@@ -30,5 +30,14 @@ namespace VeraxShield.services.UtilisateursDataService
             }
             return Task.CompletedTask;
         }
+
+        public Task AjouterUtilisateur(Utilisateur u)
+        {
+            lock (utilisateurs)
+            {
+                utilisateurs.Add(u);
+            }
+            return Task.CompletedTask;
+        }
     }
 }
