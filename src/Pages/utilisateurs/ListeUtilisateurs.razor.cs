@@ -87,7 +87,7 @@ namespace VeraxShield.Pages.utilisateurs
         {
             builder.AddMarkupContent(0, "<h1>Utilisateurs de Verax</h1>\r\n\r\n");
             builder.OpenComponent<DataGrid<Utilisateur>>(1);
-            builder.AddAttribute(2, "Data", (IEnumerable<Utilisateur>)Utilisateurs);
+            builder.AddAttribute(2, "Data", Utilisateurs);
             builder.AddAttribute(3, "Responsive", true);
             builder.AddAttribute(4, "ShowPager", true);
             builder.AddAttribute(5, "ShowPageSizes", true);
@@ -203,7 +203,7 @@ namespace VeraxShield.Pages.utilisateurs
             {
                 selecteur.OpenComponent<Select<int>>(67);
                 selecteur.AddAttribute(68, "TextColor", TextColor.Success);
-                selecteur.AddAttribute(69, "Size", (Size?)Size.Small);
+                selecteur.AddAttribute(69, "Size", Size.Small);
                 selecteur.AddAttribute(70, "SelectedValue", context.CurrentPage);
                 // Writing CurrentPage on the pagination context is what moves the grid to the
                 // chosen page.
@@ -234,7 +234,7 @@ namespace VeraxShield.Pages.utilisateurs
             {
                 selecteur.OpenComponent<Select<int>>(79);
                 selecteur.AddAttribute(80, "TextColor", TextColor.Success);
-                selecteur.AddAttribute(81, "Size", (Size?)Size.Small);
+                selecteur.AddAttribute(81, "Size", Size.Small);
                 selecteur.AddAttribute(82, "SelectedValue", context.CurrentPageSize);
                 // Changing CurrentPageSize regroups the rows; the choices come from the grid's
                 // PageSizes list.
@@ -242,10 +242,8 @@ namespace VeraxShield.Pages.utilisateurs
                 selecteur.AddAttribute(84, "SelectedValueExpression", (Expression<Func<int>>)(() => context.CurrentPageSize));
                 selecteur.AddAttribute(85, "ChildContent", (RenderFragment)(options =>
                 {
-                    foreach (int curPageSize in context.PageSizes)
+                    foreach (int taille in context.PageSizes)
                     {
-                        // Same copy as for page numbers, so each option shows its own size.
-                        int taille = curPageSize;
                         options.OpenComponent<SelectItem<int>>(86);
                         options.AddAttribute(87, "Value", taille);
                         options.AddAttribute(88, "ChildContent", (RenderFragment)(contenu =>
